@@ -1,9 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using WPFFramework.BizComponents;
-using WPFFramework.CRUD;
 using WPFFramework.GUI;
-using WPFFramework.GUI.Helpers;
 using PdfSharp.Pdf;
 using PdfSharp.Pdf.IO;
 
