@@ -38,17 +38,15 @@ namespace WPFFramework.BizComponents.Dialogs
             this.Body.Children.Add(new TextBlock(link) { Margin = new Thickness(0, 0, 0, 5) });
         }
 
-        protected Button AddButton(StackPanel buttons, string text)
+        protected Button[] AddButtons(params string[] texts)
         {
-            Button button = new Button { Content = text, MinWidth = 75, Margin = new Thickness(5, 0, 0, 0) };
-            buttons.Children.Add(button);
-            return button;
-        }
-
-        protected StackPanel AddButtonRow()
-        {
-            StackPanel buttons = new StackPanel { Orientation = Orientation.Horizontal, HorizontalAlignment = HorizontalAlignment.Right };
-            this.Body.Children.Add(buttons);
+            StackPanel row = new StackPanel { Orientation = Orientation.Horizontal, HorizontalAlignment = HorizontalAlignment.Right };
+            this.Body.Children.Add(row);
+            Button[] buttons = Array.ConvertAll(texts, text => new Button { Content = text, MinWidth = 75, Margin = new Thickness(5, 0, 0, 0) });
+            foreach (Button button in buttons)
+            {
+                row.Children.Add(button);
+            }
             return buttons;
         }
     }
@@ -66,9 +64,9 @@ namespace WPFFramework.BizComponents.Dialogs
             this.Body.Children.Add(this._Picture);
             this.Body.Children.Add(this.PricePolicyText);
             this.AddLink("检查更新", () => this.CheckUpdateURL);
-            StackPanel buttons = this.AddButtonRow();
-            this.AddButton(buttons, "继续").Click += (sender, e) => this.DialogResult = true;
-            this.AddButton(buttons, "取消").IsCancel = true;
+            Button[] buttons = this.AddButtons("继续", "取消");
+            buttons[0].Click += (sender, e) => this.DialogResult = true;
+            buttons[1].IsCancel = true;
         }
 
         public ImageSource WelcomePictureSource
@@ -101,7 +99,7 @@ namespace WPFFramework.BizComponents.Dialogs
             this.Body.Children.Add(this.PricePolicyText);
             this.Body.Children.Add(new TextBlock { Text = "此版本不能注册。", Margin = new Thickness(0, 0, 0, 5) });
             this.AddLink("产品主页", () => this.ProductPageURL);
-            this.AddButton(this.AddButtonRow(), "关闭").IsCancel = true;
+            this.AddButtons("关闭")[0].IsCancel = true;
         }
 
         public UserProfile UserProfile
