@@ -4,6 +4,7 @@ using System.Configuration;
 using System.Configuration.Install;
 using System.Diagnostics;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
@@ -22,11 +23,13 @@ namespace WPFFramework.BizComponents
         public static string Version { get; private set; }
 
         /// <summary>
-        /// Reads the title and version of the entry assembly.
+        /// Reads the title and version of the assembly that calls it (App and the installer hooks in E_Product),
+        /// not the entry assembly, which is installutil or absent when installing; not inlined so that the caller stays the caller.
         /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void InitAttributes()
         {
-            Assembly assembly = Assembly.GetEntryAssembly();
+            Assembly assembly = Assembly.GetCallingAssembly();
             Title = assembly.GetCustomAttribute<AssemblyTitleAttribute>()?.Title ?? assembly.GetName().Name;
             Version = assembly.GetName().Version.ToString();
         }
