@@ -85,7 +85,7 @@ namespace E_Product
             {
                 // Runs on a worker thread, so the focus callback below has to be marshalled back
                 // through the dispatcher.
-                await Task.Run(async () =>
+                bool deleted = await Task.Run(async () =>
                 {
                     using (PdfDocument sourceDocument = PdfReader.Open(this.SourceFilePath, PdfDocumentOpenMode.Import))
                     {
@@ -98,7 +98,7 @@ namespace E_Product
                             {
                                 this.FocusNudToPage?.Invoke();
                             }));
-                            return;
+                            return false;
                         }
                         using (PdfDocument newDocument = new PdfDocument())
                         {
@@ -118,8 +118,12 @@ namespace E_Product
                             newDocument.Save(this.TargetFilePath);
                         }
                     }
+                    return true;
                 });
-                _ = MessageBox.Show("删除完毕！", "删除页面", MessageBoxButton.OK, MessageBoxImage.Information);
+                if (deleted)
+                {
+                    _ = MessageBox.Show("删除完毕！", "删除页面", MessageBoxButton.OK, MessageBoxImage.Information);
+                }
             }
             catch (Exception ex)
             {

@@ -187,13 +187,19 @@ namespace E_Product
 				RotateCommand.InvalidateCanExecute();
 			}
 			// Picking a new source file sets the range end to its last page. FromPage is left as
-			// it is.
+			// it is, and so is ToPage when the file cannot be opened as a PDF.
 			if (e.PropertyName == nameof(SourceFilePath) && File.Exists(SourceFilePath))
 			{
-				using (PdfDocument source = PdfReader.Open(SourceFilePath, PdfDocumentOpenMode.Import))
+				try
 				{
-					// The cast truncates a page count above 65535.
-					ToPage = (ushort)source.PageCount;
+					using (PdfDocument source = PdfReader.Open(SourceFilePath, PdfDocumentOpenMode.Import))
+					{
+						// The cast truncates a page count above 65535.
+						ToPage = (ushort)source.PageCount;
+					}
+				}
+				catch (Exception)
+				{
 				}
 			}
 		}

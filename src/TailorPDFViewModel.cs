@@ -151,15 +151,23 @@ namespace E_Product
 			{
 				TailorCommand.InvalidateCanExecute();
 			}
-			// A new source file sets ToPage to its page count. If the file is missing, ToPage is
-			// set to 0, and with FromPage at 1 or more the command then stays disabled.
+			// A new source file sets ToPage to its page count. If the file is missing or cannot be
+			// opened as a PDF, ToPage is set to 0, and with FromPage at 1 or more the command then
+			// stays disabled.
 			if (e.PropertyName == nameof(SourceFilePath))
 			{
 				if (File.Exists(SourceFilePath))
 				{
-					using (PdfDocument source = PdfReader.Open(SourceFilePath, PdfDocumentOpenMode.Import))
+					try
 					{
-						ToPage = (ushort)source.PageCount;
+						using (PdfDocument source = PdfReader.Open(SourceFilePath, PdfDocumentOpenMode.Import))
+						{
+							ToPage = (ushort)source.PageCount;
+						}
+					}
+					catch (Exception)
+					{
+						ToPage = 0;
 					}
 				}
 				else

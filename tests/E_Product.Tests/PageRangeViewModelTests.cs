@@ -50,5 +50,20 @@ namespace E_Product.Tests
 
             Assert.Equal(0, tailor.ToPage);
         }
+
+        [Fact]
+        public void ChoosingAnUnreadableSource_DoesNotThrow()
+        {
+            var tailor = new TailorPDFViewModel { SourceFilePath = this.WritePdf(3) };
+            var rotate = new RotatePagesViewModel { SourceFilePath = this.WritePdf(3) };
+            string path = Path.Combine(this._Folder, "broken.pdf");
+            File.WriteAllText(path, "not a pdf");
+
+            tailor.SourceFilePath = path;
+            rotate.SourceFilePath = path;
+
+            Assert.Equal(0, tailor.ToPage);
+            Assert.Equal(3, rotate.ToPage);
+        }
     }
 }
