@@ -105,15 +105,15 @@ namespace E_Product
             // 0 doubles as the "not yet started" and "gap found" marker; this works because
             // OrderNo starts at 1. Example: 3,4,5 passes and 3,5 fails.
             ushort orderNo = 0;
-            foreach (SourceFileModel typeChecker in list)
+            foreach (SourceFileModel model in list)
             {
                 if (orderNo == 0)
                 {
-                    orderNo = typeChecker.OrderNo;
+                    orderNo = model.OrderNo;
                     continue;
                 }
                 orderNo++;
-                if (orderNo != typeChecker.OrderNo)
+                if (orderNo != model.OrderNo)
                 {
                     orderNo = 0;
                     break;
@@ -147,9 +147,9 @@ namespace E_Product
             this.SourceFilePaths.CollectionChanged += this.SourceFilePaths_CollectionChanged;
             ushort orderNo = 0;
             // Renumbers the whole list so OrderNo matches position again after the move.
-            foreach (SourceFileModel typeChecker in this.SourceFilePaths)
+            foreach (SourceFileModel model in this.SourceFilePaths)
             {
-                typeChecker.OrderNo = ++orderNo;
+                model.OrderNo = ++orderNo;
             }
             this.MoveUpCommand.InvalidateCanExecute(false);
             this.MoveDownCommand.InvalidateCanExecute();
@@ -182,15 +182,15 @@ namespace E_Product
                 return false;
             }
             ushort orderNo = 0;
-            foreach (SourceFileModel typeChecker in list)
+            foreach (SourceFileModel model in list)
             {
                 if (orderNo == 0)
                 {
-                    orderNo = typeChecker.OrderNo;
+                    orderNo = model.OrderNo;
                     continue;
                 }
                 orderNo++;
-                if (orderNo != typeChecker.OrderNo)
+                if (orderNo != model.OrderNo)
                 {
                     orderNo = 0;
                     break;
@@ -220,9 +220,9 @@ namespace E_Product
 
             this.SourceFilePaths.CollectionChanged += this.SourceFilePaths_CollectionChanged;
             ushort orderNo = 0;
-            foreach (SourceFileModel typeChecker in this.SourceFilePaths)
+            foreach (SourceFileModel model in this.SourceFilePaths)
             {
-                typeChecker.OrderNo = ++orderNo;
+                model.OrderNo = ++orderNo;
             }
             this.MoveUpCommand.InvalidateCanExecute(false);
             this.MoveDownCommand.InvalidateCanExecute();
@@ -345,9 +345,9 @@ namespace E_Product
             }
             // Removal leaves gaps, so the list is renumbered from 1.
             ushort orderNo = 0;
-            foreach (SourceFileModel typeChecker in this.SourceFilePaths)
+            foreach (SourceFileModel model in this.SourceFilePaths)
             {
-                typeChecker.OrderNo = ++orderNo;
+                model.OrderNo = ++orderNo;
             }
         }
         private bool ClearListCommand_CanExecute(object parameter) => this.SourceFilePaths.Count > 0;
@@ -445,10 +445,10 @@ namespace E_Product
 
                                     // Images without resolution data are treated as 96 dpi.
                                     // Example: 960 px at 96 dpi becomes 960 * 72 / 96 = 720 pt.
-                                    double hResolution = image.HorizontalResolution > 0 ? image.HorizontalResolution : 96.0;
-                                    double wResolution = image.VerticalResolution > 0 ? image.VerticalResolution : 96.0;
-                                    double wPt = image.Width * 72.0 / hResolution; //Pt
-                                    double hPt = image.Height * 72.0 / wResolution;//Pt
+                                    double horizontalResolution = image.HorizontalResolution > 0 ? image.HorizontalResolution : 96.0;
+                                    double verticalResolution = image.VerticalResolution > 0 ? image.VerticalResolution : 96.0;
+                                    double wPt = image.Width * 72.0 / horizontalResolution; //Pt
+                                    double hPt = image.Height * 72.0 / verticalResolution;//Pt
 
                                     // Image-size mode: the page takes the image's point size
                                     // exactly and the image fills it.
@@ -458,32 +458,32 @@ namespace E_Product
                                         page.Width = wPt;
                                         page.Height = hPt;
                                         page.Orientation = wPt > hPt ? PageOrientation.Landscape : PageOrientation.Portrait;
-                                        ImageFormat guid;
+                                        ImageFormat imageSizeFormat;
                                         if (postfix.EndsWith(".jpg"))
                                         {
-                                            guid = ImageFormat.Jpeg;
+                                            imageSizeFormat = ImageFormat.Jpeg;
                                         }
                                         else if (postfix.EndsWith(".png"))
                                         {
-                                            guid = ImageFormat.Png;
+                                            imageSizeFormat = ImageFormat.Png;
                                         }
                                         else if (postfix.EndsWith(".bmp"))
                                         {
-                                            guid = ImageFormat.Bmp;
+                                            imageSizeFormat = ImageFormat.Bmp;
                                         }
                                         else if (postfix.EndsWith(".gif"))
                                         {
-                                            guid = ImageFormat.Gif;
+                                            imageSizeFormat = ImageFormat.Gif;
                                         }
                                         else
                                         {
-                                            guid = ImageFormat.Jpeg;
+                                            imageSizeFormat = ImageFormat.Jpeg;
                                         }
                                         // The image is re-encoded so that the rotated bitmap, not
                                         // the file on disk, is drawn.
                                         using (MemoryStream stream = new MemoryStream())
                                         {
-                                            image.Save(stream, guid);
+                                            image.Save(stream, imageSizeFormat);
                                             _ = stream.Seek(0, SeekOrigin.Begin);
                                             using (XImage xImage = XImage.FromStream(stream))
                                             {
@@ -508,7 +508,7 @@ namespace E_Product
                                         page.Height = Math.Max(pageWidth, pageHeight);
                                     }
                                     //计算图片大小，打印大小不大于纸张大小
-                                    double ratio = Math.Min((double)(page.Width / wPt), (double)(page.Height / hPt));
+                                    double ratio = Math.Min(page.Width / wPt, page.Height / hPt);
                                     if (ratio > 1)
                                     {
                                         ratio = 1;
@@ -516,29 +516,29 @@ namespace E_Product
                                     double width = wPt * ratio;
                                     double height = hPt * ratio;
                                     //居中打印
-                                    double x = (double)(page.Width - width) / 2;
-                                    double y = (double)(page.Height - height) / 2;
+                                    double x = (page.Width - width) / 2;
+                                    double y = (page.Height - height) / 2;
                                     //画图片
-                                    ImageFormat guid2;
+                                    ImageFormat imageFormat;
                                     if (postfix.EndsWith(".jpg"))
                                     {
-                                        guid2 = ImageFormat.Jpeg;
+                                        imageFormat = ImageFormat.Jpeg;
                                     }
                                     else if (postfix.EndsWith(".png"))
                                     {
-                                        guid2 = ImageFormat.Png;
+                                        imageFormat = ImageFormat.Png;
                                     }
                                     else if (postfix.EndsWith(".bmp"))
                                     {
-                                        guid2 = ImageFormat.Bmp;
+                                        imageFormat = ImageFormat.Bmp;
                                     }
                                     else
                                     {
-                                        guid2 = ImageFormat.Jpeg;
+                                        imageFormat = ImageFormat.Jpeg;
                                     }
                                     using (MemoryStream stream = new MemoryStream())
                                     {
-                                        image.Save(stream, guid2);
+                                        image.Save(stream, imageFormat);
                                         _ = stream.Seek(0, SeekOrigin.Begin);
                                         using (XImage xImage = XImage.FromStream(stream))
                                         {
