@@ -44,10 +44,10 @@ namespace E_Product
             if (cmdLines.Length > 3)
             {
                 string fileName = cmdLines[3];
-                ProcessStartInfo procStarInfo = new ProcessStartInfo(fileName);
+                ProcessStartInfo startInfo = new ProcessStartInfo(fileName);
                 if(fileName.EndsWith("\\") )
-                    procStarInfo.WindowStyle = ProcessWindowStyle.Maximized;
-                Process.Start(procStarInfo);
+                    startInfo.WindowStyle = ProcessWindowStyle.Maximized;
+                Process.Start(startInfo);
                 Shutdown(1);
                 return;
             }

@@ -145,7 +145,7 @@ namespace E_Product
             if (e.PropertyName == nameof(this.SourceFilePath) || e.PropertyName == nameof(this.TargetFilePath) ||
                 e.PropertyName == nameof(this.FromPage) || e.PropertyName == nameof(this.ToPage))
             {
-                ((WPFFramework.Windows.Base.RelayAsyncCommand)this.DeletePagesCommand).InvalidateCanExecute();
+                this.DeletePagesCommand.InvalidateCanExecute();
             }
         }
     }

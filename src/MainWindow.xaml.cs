@@ -79,8 +79,8 @@ namespace E_Product
          // LastTabIndex is kept.
          for (byte i = 0; i != this.wpTabItems.Children.Count; i++)
          {
-            var childChecked = this.wpTabItems.Children[i] as ToggleButton;
-            if (childChecked.IsChecked.GetValueOrDefault())
+            var child = this.wpTabItems.Children[i] as ToggleButton;
+            if (child.IsChecked.GetValueOrDefault())
             {
                Properties.Settings.Default.LastTabIndex = i;
                break;
@@ -92,7 +92,7 @@ namespace E_Product
       private void Window_Unloaded(object sender, RoutedEventArgs e)
       {
          SaveSettings();
-         (Application.Current as App).Shutdown();
+         Application.Current.Shutdown();
       }
 
       private void ToggleButton_Click(object sender, RoutedEventArgs e)

@@ -183,8 +183,8 @@ namespace E_Product
 			// Only Environment.NewLine ("\r\n" on Windows) is replaced, so a lone "\n" is left in
 			// the text.
 			text = text.Replace(Environment.NewLine, " ");
-			Regex regMutiSpace = new Regex(@"\ {2,}");
-			text = regMutiSpace.Replace(text, " ");
+			Regex regMultiSpace = new Regex(@"\ {2,}");
+			text = regMultiSpace.Replace(text, " ");
 			StringBuilder result = new StringBuilder(text);
 			// The patterns are tried in order. "[n] " style numbering is used if any is found;
 			// otherwise "n. " preceded by a space is used. Only the first style that matches is
